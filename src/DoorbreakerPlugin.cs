@@ -319,8 +319,8 @@ namespace GuardiansDoorbreaker
             // Wrapping the definition with its display rules and passing it to ItemAPI.Add is what
             // registers the item. This must happen after the model is assigned, because the rule
             // already holds the prefab reference.
-            var myItemDef = new CustomItem(GuardianDoorbreakerItem, displayRules);
-            ItemAPI.Add(myItemDef);
+            var customItem = new CustomItem(GuardianDoorbreakerItem, displayRules);
+            ItemAPI.Add(customItem);
         }
 
         /// <summary>

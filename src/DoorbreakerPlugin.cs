@@ -241,9 +241,9 @@ namespace GuardiansDoorbreaker
                             // under the new shader, and the tint is set to white.
                             if (hopooShader != null && renderer.sharedMaterial != null)
                             {
-                                var tempTex = renderer.sharedMaterial.mainTexture;
+                                var mainTexture = renderer.sharedMaterial.mainTexture;
                                 renderer.sharedMaterial.shader = hopooShader;
-                                renderer.sharedMaterial.mainTexture = tempTex;
+                                renderer.sharedMaterial.mainTexture = mainTexture;
                                 renderer.sharedMaterial.color = Color.white;
                             }
                         }
